@@ -1,0 +1,26 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.IO;
+using SolleRix.Services;
+
+namespace SolleRix.Services
+{
+    public class daTokenService
+    {
+        public daTokenService()
+        {
+        }
+        public static string obtenerCadena(string path)
+        {
+            string urlviene = "";
+            using (StreamReader reader = new StreamReader(path))
+            {
+                urlviene = reader.ReadToEndAsync().Result;
+                reader.Close();
+            }
+            return urlviene;
+        }
+    }
+
+
+}
