@@ -16,6 +16,14 @@ namespace SolleRix.Services
         private string PathFile = "";
         public string montoliteral = "";
         int co = 0;
+
+        /// <summary>
+        /// PathFile is the base folder of GLOBAL\ and of each issuer's &lt;ruc&gt;\JSON\; give it absolute, ending in '/'.
+        /// </summary>
+        public JsonToOrigen(string PathFile)
+        {
+            this.PathFile = PathFile;
+        }
         /**********************************/
         // JSON TO XML 
         /**********************************/
@@ -73,8 +81,8 @@ namespace SolleRix.Services
                     default:
                         break;
                 }
-                string FVencimiento = "";
-                string HoEmision = "";
+                string FVencimiento = bECPE.fecha_de_vencimiento;
+                string HoEmision = bECPE.hora_de_emision;
                 string TMonedaDes = "";
                 if (bECPE.fecha_de_vencimiento == null)
                 {
