@@ -1,12 +1,19 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using ClassToolsLibrary.Tools;
 
 namespace SolleRix.Services
 {
     public class DADocumento
     {
         SqlConnection cn = new SqlConnection();
+
+        public DADocumento(string con)
+        {
+            cn.ConnectionString = HelperString.MainDesencriptar(con);
+        }
+
         public bool daActualizarCabeceraPdfCdr(string numcpe, string Pdf, string Cdr, string EnvCorreo, int opc)
         {
 
