@@ -1,5 +1,6 @@
 using System;
 using ClassToolsLibrary.Tools;
+using SolleRix.Services;
 using Xunit;
 
 namespace Tests
@@ -14,6 +15,12 @@ namespace Tests
         {
             Assert.Equal("Server=127.0.0.1,14333;User Id=sa;Password=x;Connect Timeout=5", HelperString.MainDesencriptar(ConexionCifrada));
             Assert.Throws<FormatException>(() => HelperString.MainDesencriptar("no es base64!"));
+        }
+
+        [Fact]
+        public void ObtenerCadena_ReadsTheStoredConnectionString()
+        {
+            Assert.Equal(ConexionCifrada, daTokenService.obtenerCadena(JsonToOrigenTests.Raiz("example/conexion.txt")));
         }
     }
 }
