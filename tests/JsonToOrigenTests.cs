@@ -8,7 +8,7 @@ namespace Tests
 {
     public class JsonToOrigenTests
     {
-        // The build puts GLOBAL/plantillaUBLORIGEN beside the test assembly.
+        // The build puts GLOBAL/plantillaUBLORIGEN beside the test assembly; the test host gives its folder without the final '/'.
         static readonly string Base = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
 
         public static string Raiz(string ruta)
