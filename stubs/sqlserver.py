@@ -35,8 +35,7 @@ def load(db, path):
 
 
 def us_varchar(text):
-    data = text.encode("utf-16-le")
-    return struct.pack("<H", len(text)) + data
+    return struct.pack("<H", len(text)) + text.encode("utf-16-le")
 
 
 def b_varchar(text):
