@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml.Linq;
 using Newtonsoft.Json;
 using SolleRix.Services;
 using Xunit;
@@ -50,6 +51,13 @@ namespace Tests
             Assert.Equal("Fac_T_20100000001", res.strFormato_pdf);
             var guardado = JsonConvert.DeserializeObject<BECPE>(File.ReadAllText(Base + "20100000001/JSON/20100000001-01-F001-00000123.json"));
             Assert.Equal("F001-00000123", guardado.serie_y_numero_correlativo);
+
+            var conSimbolos = Factura();
+            conSimbolos.datos_del_cliente_o_receptor.apellidos_y_nombres_o_razon_social = "PEREZ & HIJOS <SAC>";
+            conSimbolos.items[0].descripcion_detallada = "TUBO < 1 PULG";
+            var origen = XDocument.Parse(new JsonToOrigen(Base).ConvertJsonToXml(conSimbolos, 0).strCadenaOrigen).Root;
+            Assert.Equal("PEREZ & HIJOS <SAC>", (string)origen.Element("RecNombre"));
+            Assert.Equal("TUBO < 1 PULG", (string)origen.Element("LINEAS").Element("LINEA").Element("LnDescrip"));
         }
 
         [Fact]

@@ -107,30 +107,30 @@ namespace SolleRix.Services
                         TMonedaDes = "SOLES";
                         break;
                 }
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**numcpe**", numcpe);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**TipoCE**", bECPE.tipo_de_documento);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**ID_CE**", bECPE.serie_y_numero_correlativo);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**Toperacion**", bECPE.informacion_adicional.tipo_de_operacion);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**FEmision**", bECPE.fecha_de_emision);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**TMoneda**", bECPE.tipo_de_moneda);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**FVencimiento**", FVencimiento);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**HoEmision**", HoEmision);
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**numcpe**", TextoXml(numcpe));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**TipoCE**", TextoXml(bECPE.tipo_de_documento));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**ID_CE**", TextoXml(bECPE.serie_y_numero_correlativo));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**Toperacion**", TextoXml(bECPE.informacion_adicional.tipo_de_operacion));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**FEmision**", TextoXml(bECPE.fecha_de_emision));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**TMoneda**", TextoXml(bECPE.tipo_de_moneda));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**FVencimiento**", TextoXml(FVencimiento));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**HoEmision**", TextoXml(HoEmision));
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TMonedaDesc**", TMonedaDes);
 
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiTpoDoc**", "6");//Siempre es 6
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiNumDoc**", bECPE.datos_del_emisor.numero_de_documento);
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiNumDoc**", TextoXml(bECPE.datos_del_emisor.numero_de_documento));
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiNombre**", "EMPRESA MODELO E.I.R.L.");
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiNComer**", "EMPRESA MODELO E.I.R.L.");
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiUbigeo**", bECPE.datos_del_emisor.ubigeo_domicilio_fiscal);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiDirFiscal**", bECPE.datos_del_emisor.direccion_domicilio_fiscal);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiDirProvin**", bECPE.datos_del_emisor.provincia_domicilio_fiscal);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiDirDepart**", bECPE.datos_del_emisor.departamento_domicilio_fiscal);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiDirDistrito**", bECPE.datos_del_emisor.distrito_domicilio_fiscal);
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiUbigeo**", TextoXml(bECPE.datos_del_emisor.ubigeo_domicilio_fiscal));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiDirFiscal**", TextoXml(bECPE.datos_del_emisor.direccion_domicilio_fiscal));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiDirProvin**", TextoXml(bECPE.datos_del_emisor.provincia_domicilio_fiscal));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiDirDepart**", TextoXml(bECPE.datos_del_emisor.departamento_domicilio_fiscal));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiDirDistrito**", TextoXml(bECPE.datos_del_emisor.distrito_domicilio_fiscal));
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**EmiCodPais**", "PE");
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**LocalAnexo**", bECPE.datos_del_emisor.codigo_del_domicilio_fiscal);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**RecTpoDoc**", bECPE.datos_del_cliente_o_receptor.tipo_de_documento);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**RecNumDocu**", bECPE.datos_del_cliente_o_receptor.numero_de_documento);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**RecNombre**", bECPE.datos_del_cliente_o_receptor.apellidos_y_nombres_o_razon_social);
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**LocalAnexo**", TextoXml(bECPE.datos_del_emisor.codigo_del_domicilio_fiscal));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**RecTpoDoc**", TextoXml(bECPE.datos_del_cliente_o_receptor.tipo_de_documento));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**RecNumDocu**", TextoXml(bECPE.datos_del_cliente_o_receptor.numero_de_documento));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**RecNombre**", TextoXml(bECPE.datos_del_cliente_o_receptor.apellidos_y_nombres_o_razon_social));
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**RecDirFiscal**", "-");
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**RecDirProvin**", "-");
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**RecDirDepart**", "-");
@@ -140,7 +140,7 @@ namespace SolleRix.Services
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotVtaGrab**", bECPE.totales.total_operaciones_gravadas);
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotVtaInaf**", bECPE.totales.total_operaciones_inafectas);
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotVtaExon**", bECPE.totales.total_operaciones_exoneradas);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**TotVtaGrat**", bECPE.totales.total_operaciones_gratuitas);
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**TotVtaGrat**", TextoXml(bECPE.totales.total_operaciones_gratuitas));
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotTotDscto**", "0.00");
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotSumIGV**", bECPE.totales.sumatoria_igv);
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotSumISC**", bECPE.totales.sumatoria_isc);
@@ -155,7 +155,7 @@ namespace SolleRix.Services
                 /***************************************/
 
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotVtaExport**", "0.00");
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**TotDctoGlobalPorcentaje**", bECPE.totales.porcentaje_descuento_global);
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**TotDctoGlobalPorcentaje**", TextoXml(bECPE.totales.porcentaje_descuento_global));
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotDctoGlobalBase**", "0.00");
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotRedondeo**", "0.00");
                 decimal TotSubTotal = 0;
@@ -180,8 +180,8 @@ namespace SolleRix.Services
                     LineaOrigenNota = this.getLineaNota(bECPE.tipo_de_documento_afectado, bECPE.serie_y_numero_de_documento_afectado);
                 }
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**LineaOrigenNota**", LineaOrigenNota);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**TpoNota**", TpoNota);
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**MotivoNota**", MotivoNota);
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**TpoNota**", TextoXml(TpoNota));
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**MotivoNota**", TextoXml(MotivoNota));
                 string CorreoPara = "";
                 string CorreoCC = "";
                 string CorreoCCO = "";
@@ -201,13 +201,13 @@ namespace SolleRix.Services
 
                 string source2 = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenExtras.xml");
                 LineasExtra = source2.Replace("**ExID**", "1");
-                LineasExtra = LineasExtra.Replace("**ExDato**", bECPE.extras.forma_de_pago.ToString()) + "\n";
+                LineasExtra = LineasExtra.Replace("**ExDato**", TextoXml(bECPE.extras.forma_de_pago.ToString())) + "\n";
                 ExDato += LineasExtra;
                 LineasExtra = source2.Replace("**ExID**", "2");
-                LineasExtra = LineasExtra.Replace("**ExDato**", bECPE.extras.formato_pdf.ToString()) + "\n";
+                LineasExtra = LineasExtra.Replace("**ExDato**", TextoXml(bECPE.extras.formato_pdf.ToString())) + "\n";
                 ExDato += LineasExtra;
                 LineasExtra = source2.Replace("**ExID**", "3");
-                LineasExtra = LineasExtra.Replace("**ExDato**", bECPE.extras.dirección.ToString()) + "\n";
+                LineasExtra = LineasExtra.Replace("**ExDato**", TextoXml(bECPE.extras.dirección.ToString())) + "\n";
                 ExDato += LineasExtra;
 
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**LineaExtras**", "\n\t<EXTRAS>\n" + ExDato + "\t</EXTRAS>");
@@ -233,9 +233,9 @@ namespace SolleRix.Services
                         PlantillaA4 = "NotD_" + objres.strRuc;
                         break;
                 }
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**PlantillaA4**", PlantillaA4);
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**PlantillaA4**", TextoXml(PlantillaA4));
                 PlantillaTicket = PlantillaA4.Replace("_", "_T_");
-                PlantillaOrigenText = PlantillaOrigenText.Replace("**PlantillaTicket**", PlantillaTicket);                
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**PlantillaTicket**", TextoXml(PlantillaTicket));                
                 objres.strFormato_pdf = PlantillaTicket;
                 PlantillaOrigenText = PlantillaOrigenText.Replace("&lt;", "<");
                 PlantillaOrigenText = PlantillaOrigenText.Replace("&gt;", ">");
@@ -261,6 +261,13 @@ namespace SolleRix.Services
             return Path.GetFullPath(ruta).StartsWith(raiz, StringComparison.OrdinalIgnoreCase);
         }
 
+        // Request text goes into the XML as character data. Its &, < and > become numeric references,
+        // which the decoding of &lt;, &gt; and &amp; at the end of ConvertJsonToXml leaves as they are.
+        private static string TextoXml(string texto)
+        {
+            return texto == null ? null : texto.Replace("&", "&#38;").Replace("<", "&#60;").Replace(">", "&#62;");
+        }
+
         private void LOG(string men)
         {
             string fecha = DateTime.Now.ToString("dd-MM-yyyy");
@@ -280,8 +287,8 @@ namespace SolleRix.Services
             string source2 = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenNota.xml");
             string LneaXLNota = "";
 
-            LneaXLNota = source2.Replace("**NSerieCorrelativo**", serie_y_numero_de_documento_afectado);
-            LneaXLNota = LneaXLNota.Replace("**NTipoDoc**", tipo_de_documento_afectado);
+            LneaXLNota = source2.Replace("**NSerieCorrelativo**", TextoXml(serie_y_numero_de_documento_afectado));
+            LneaXLNota = LneaXLNota.Replace("**NTipoDoc**", TextoXml(tipo_de_documento_afectado));
             string res = "\n" + LneaXLNota;
             return res;
         }
@@ -297,16 +304,16 @@ namespace SolleRix.Services
                 string source2 = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenLineaDet.xml");
                 PlantillaLinea = "";
                 PlantillaLinea = source2.Replace("**LnNroOrden**", NroLinea.ToString());
-                PlantillaLinea = PlantillaLinea.Replace("**LnUndMed**", item.unidad_de_medida);
-                PlantillaLinea = PlantillaLinea.Replace("**LnCantidad**", item.cantidad_de_unidades);
-                PlantillaLinea = PlantillaLinea.Replace("**LnCodProd**", item.codigo_interno_del_producto);
-                PlantillaLinea = PlantillaLinea.Replace("**LnDescrip**", item.descripcion_detallada);
-                PlantillaLinea = PlantillaLinea.Replace("**LnCodAfectIGV**", item.afectacion_al_igv);
-                PlantillaLinea = PlantillaLinea.Replace("**LnValUnit**", item.valor_unitario);
-                PlantillaLinea = PlantillaLinea.Replace("**LnMntPrcVta**", item.precio_de_venta_unitario_valor_referencial);
-                PlantillaLinea = PlantillaLinea.Replace("**LnValVta**", item.valor_de_venta_por_item);
-                PlantillaLinea = PlantillaLinea.Replace("**LnMntIGV**", item.monto_de_igv);
-                PlantillaLinea = PlantillaLinea.Replace("**LnPorcIGV**", item.porcentaje_de_igv);
+                PlantillaLinea = PlantillaLinea.Replace("**LnUndMed**", TextoXml(item.unidad_de_medida));
+                PlantillaLinea = PlantillaLinea.Replace("**LnCantidad**", TextoXml(item.cantidad_de_unidades));
+                PlantillaLinea = PlantillaLinea.Replace("**LnCodProd**", TextoXml(item.codigo_interno_del_producto));
+                PlantillaLinea = PlantillaLinea.Replace("**LnDescrip**", TextoXml(item.descripcion_detallada));
+                PlantillaLinea = PlantillaLinea.Replace("**LnCodAfectIGV**", TextoXml(item.afectacion_al_igv));
+                PlantillaLinea = PlantillaLinea.Replace("**LnValUnit**", TextoXml(item.valor_unitario));
+                PlantillaLinea = PlantillaLinea.Replace("**LnMntPrcVta**", TextoXml(item.precio_de_venta_unitario_valor_referencial));
+                PlantillaLinea = PlantillaLinea.Replace("**LnValVta**", TextoXml(item.valor_de_venta_por_item));
+                PlantillaLinea = PlantillaLinea.Replace("**LnMntIGV**", TextoXml(item.monto_de_igv));
+                PlantillaLinea = PlantillaLinea.Replace("**LnPorcIGV**", TextoXml(item.porcentaje_de_igv));
                 PlantillaLinea = PlantillaLinea.Replace("**LnDescMnto**", "0.00");
                 PlantillaLinea = PlantillaLinea.Replace("**LnCodSUNAT**", "");
                 PlantillaLinea += "\n";
