@@ -19,10 +19,11 @@ namespace ClassToolsLibrary
             // The date is sent as text in day-month-year order, e.g. 5 March gives "05-03-2025",
             // so the procedure must parse that format.
             var fechaemision = DateTime.Now.ToString("dd-MM-yyyy");
-            var SqlConnection = new SqlConnection(HelperString.MainDesencriptar(con));
+            var SqlConnection = new SqlConnection();
 
             try
             {
+                SqlConnection.ConnectionString = HelperString.MainDesencriptar(con);
                 // The bracketed name keeps the dot inside "ade2100.RegisterToken" as part of one
                 // procedure name under dbo.
                 var sqlCom = new SqlCommand("[dbo].[ade2100.RegisterToken]", SqlConnection);
@@ -50,11 +51,12 @@ namespace ClassToolsLibrary
         /// </summary>
         public Emisor DAEmisor(string ruc, string usuario, string clave, string con)
         {
-            var SqlConnection = new SqlConnection(HelperString.MainDesencriptar(con));
+            var SqlConnection = new SqlConnection();
             Emisor objEmisor = null;
 
             try
             {
+                SqlConnection.ConnectionString = HelperString.MainDesencriptar(con);
                 var sqlCom = new SqlCommand("ade2100.LoginToken", SqlConnection);
                 sqlCom.Parameters.AddWithValue("@Ruc", ruc);
                 sqlCom.Parameters.AddWithValue("@Usuario", usuario);
