@@ -74,6 +74,7 @@ namespace Tests
             Assert.Contains("<NombreDocumento>CreditNote</NombreDocumento>", res.strCadenaOrigen);
             Assert.Contains("<MotivoNota>ANULACION DE LA OPERACION</MotivoNota>", res.strCadenaOrigen);
             Assert.Contains("<NSerieCorrelativo>F001-00000123</NSerieCorrelativo><NTipoDoc>01</NTipoDoc>", res.strCadenaOrigen);
+            Assert.DoesNotContain("**", res.strCadenaOrigen);
             Assert.Equal("NotC_T_20100000001", res.strFormato_pdf);
 
             var sinGuion = Factura();

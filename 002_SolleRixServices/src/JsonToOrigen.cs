@@ -195,6 +195,7 @@ namespace SolleRix.Services
                     string Cuotas = "";
                     this.getFormaPago(FormaPago, MntPnd, Cuotas);
                 }
+                PlantillaOrigenText = PlantillaOrigenText.Replace("**LineaFormaPago**", "");
                 this.getLineasDetalle(bECPE.items);
                 string ExDato = "";
                 string LineasExtra = "";
