@@ -163,7 +163,7 @@ namespace SolleRix.Services
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotSubTotal**", TotSubTotal.ToString());
                 //TotSubPrecioVenta = TotSubTotal - total_descuento_global + sumatoria_igv
                 decimal TotSubPrecioVenta = 0;
-                TotSubPrecioVenta = decimal.Round(((Convert.ToDecimal(TotSubTotal) - Convert.ToDecimal(bECPE.totales.total_descuento_global) + Convert.ToDecimal(bECPE.totales.sumatoria_igv))), 2);
+                TotSubPrecioVenta = decimal.Round(((TotSubTotal - Convert.ToDecimal(bECPE.totales.total_descuento_global) + Convert.ToDecimal(bECPE.totales.sumatoria_igv))), 2);
                 PlantillaOrigenText = PlantillaOrigenText.Replace("**TotSubPrecioVenta**", TotSubPrecioVenta.ToString());
                 //Se agrega la suma de de los montos por impuesto en un solo campo
                 decimal TotSumaImpuestos = 0;
@@ -200,14 +200,14 @@ namespace SolleRix.Services
                 string ExDato = "";
                 string LineasExtra = "";
 
-                string source2 = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenExtras.xml");
-                LineasExtra = source2.Replace("**ExID**", "1");
+                string Plantilla = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenExtras.xml");
+                LineasExtra = Plantilla.Replace("**ExID**", "1");
                 LineasExtra = LineasExtra.Replace("**ExDato**", TextoXml(bECPE.extras.forma_de_pago.ToString())) + "\n";
                 ExDato += LineasExtra;
-                LineasExtra = source2.Replace("**ExID**", "2");
+                LineasExtra = Plantilla.Replace("**ExID**", "2");
                 LineasExtra = LineasExtra.Replace("**ExDato**", TextoXml(bECPE.extras.formato_pdf.ToString())) + "\n";
                 ExDato += LineasExtra;
-                LineasExtra = source2.Replace("**ExID**", "3");
+                LineasExtra = Plantilla.Replace("**ExID**", "3");
                 LineasExtra = LineasExtra.Replace("**ExDato**", TextoXml(bECPE.extras.dirección.ToString())) + "\n";
                 ExDato += LineasExtra;
 
@@ -285,12 +285,12 @@ namespace SolleRix.Services
         }
         private string getLineaNota(string tipo_de_documento_afectado, string serie_y_numero_de_documento_afectado)
         {
-            string source2 = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenNota.xml");
-            string LneaXLNota = "";
+            string Plantilla = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenNota.xml");
+            string LineaXmlNota = "";
 
-            LneaXLNota = source2.Replace("**NSerieCorrelativo**", TextoXml(serie_y_numero_de_documento_afectado));
-            LneaXLNota = LneaXLNota.Replace("**NTipoDoc**", TextoXml(tipo_de_documento_afectado));
-            string res = "\n" + LneaXLNota;
+            LineaXmlNota = Plantilla.Replace("**NSerieCorrelativo**", TextoXml(serie_y_numero_de_documento_afectado));
+            LineaXmlNota = LineaXmlNota.Replace("**NTipoDoc**", TextoXml(tipo_de_documento_afectado));
+            string res = "\n" + LineaXmlNota;
             return res;
         }
         private void getLineasDetalle(List<items> listItems)
@@ -302,9 +302,9 @@ namespace SolleRix.Services
             foreach (items item in listItems)
             {
                 NroLinea++;
-                string source2 = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenLineaDet.xml");
+                string Plantilla = System.IO.File.ReadAllText(this.PathFile + "GLOBAL\\plantillaUBLORIGEN\\PlantillaOrigenLineaDet.xml");
                 PlantillaLinea = "";
-                PlantillaLinea = source2.Replace("**LnNroOrden**", NroLinea.ToString());
+                PlantillaLinea = Plantilla.Replace("**LnNroOrden**", NroLinea.ToString());
                 PlantillaLinea = PlantillaLinea.Replace("**LnUndMed**", TextoXml(item.unidad_de_medida));
                 PlantillaLinea = PlantillaLinea.Replace("**LnCantidad**", TextoXml(item.cantidad_de_unidades));
                 PlantillaLinea = PlantillaLinea.Replace("**LnCodProd**", TextoXml(item.codigo_interno_del_producto));
