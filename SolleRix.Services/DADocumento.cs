@@ -17,7 +17,7 @@ namespace SolleRix.Services
         public bool daActualizarCabeceraPdfCdr(string numcpe, string Pdf, string Cdr, string EnvCorreo, int opc)
         {
 
-            string[] broken = numcpe.Split('-');
+            string[] partes = numcpe.Split('-');
             bool valor = false;
             try
             {

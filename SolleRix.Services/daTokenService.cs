@@ -12,13 +12,13 @@ namespace SolleRix.Services
         }
         public static string obtenerCadena(string path)
         {
-            string urlviene = "";
+            string cadena = "";
             using (StreamReader reader = new StreamReader(path))
             {
-                urlviene = reader.ReadToEndAsync().Result;
+                cadena = reader.ReadToEndAsync().Result;
                 reader.Close();
             }
-            return urlviene;
+            return cadena;
         }
     }
 
